@@ -1,0 +1,9 @@
+namespace GoogleMobileAds.Api
+{
+    // AD Position
+    public enum AdPosition
+    {
+        Top,
+        Bottom
+    };
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CloseButtonScript : Button 
+{	
+	protected override void Callback()
+	{	
+		Application.Quit();
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class LeftButtonScript : Button 
+{	
+	protected override void Callback()
+	{
+		GameObject.FindGameObjectWithTag("Main").SendMessage("LeftButtonCallback");
+		base.Callback();
+	}
+}

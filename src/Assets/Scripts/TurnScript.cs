@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class TurnScript : ObjectsMainScript
+{
+    public Vector3 DefaultPosition;
+
+    public float Scale = 1;
+    
+    void Awake()
+    {
+        Init();
+    }
+
+    public override void Init()
+    {
+        base.Init();
+        ObjectSize = this.GetComponent<SpriteRenderer>().sprite.bounds.size;
+    }
+
+    public override void Enable()
+    {
+        base.Enable();
+        this.GetComponent<SpriteRenderer>().enabled = true;
+    }
+
+    public override void Disable()
+    {
+        base.Disable();
+        this.GetComponent<SpriteRenderer>().enabled = false;
+    }
+
+    public override void SetPosition(Vector3 Position, bool Move = true)
+    {
+        if (!Enabled)
+        {
+            return;
+        }
+        base.SetPosition(DefaultPosition + Position);
+    }
+
+    public override void SetScale(float scale)
+    {
+        base.SetScale(scale * Scale);
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class UpButtonScript : Button 
+{	
+	protected override void Callback()
+	{	
+		GameObject.FindGameObjectWithTag("Main").SendMessage("UpButtonCallback");
+		base.Callback();
+	}
+}

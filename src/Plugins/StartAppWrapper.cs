@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.SocialPlatforms.GameCenter;
+
+namespace StartApp {
+	public class StartAppWrapper : MonoBehaviour {
+	}
+}

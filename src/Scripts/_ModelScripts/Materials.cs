@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum MaterialsEnum {
+	Good,
+	Excelent,
+	Great,
+	Green
+}
