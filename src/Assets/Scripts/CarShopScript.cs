@@ -1,6 +1,5 @@
 using UnityEngine;
 
-enum BuyButtonState {Buy, Select, Disable};
 
 public class CarShopScript : MonoBehaviour 
 {

@@ -22,7 +22,7 @@ public class Parallax : MonoBehaviour {
 
     void Start()
     {
-        ActiveCamera = Camera.main;
+        ActiveCamera = UnityEngine.Camera.main;
 
         CameraController Camera = ActiveCamera.GetComponent<CameraController>();
         float height = Camera.GetHeight();
