@@ -99,12 +99,18 @@ namespace UnityEngine
             LastMouseButton = MouseButton;
             GameTime += Time.deltaTime;
 
-            foreach (MonoBehaviour script in LiveScripts())
-                if (!script.Started && script.enabled && !script.IsGone && script.gameObject.activeInHierarchy)
-                {
-                    script.Started = true;
-                    Call(script, "Start");
-                }
+            // Scripts created by a Start start in the same frame.
+            bool started = true;
+            while (started)
+            {
+                started = false;
+                foreach (MonoBehaviour script in LiveScripts())
+                    if (!script.Started && script.enabled && !script.IsGone && script.gameObject.activeInHierarchy)
+                    {
+                        script.Started = started = true;
+                        Call(script, "Start");
+                    }
+            }
             foreach (MonoBehaviour script in LiveScripts())
                 if (script.Started && script.enabled && !script.IsGone && script.gameObject.activeInHierarchy)
                     Call(script, "Update");
