@@ -13,6 +13,7 @@ public static class Host
         Engine.ScreenHeight = 480;
         Engine.FrameTime = 1f / 30f;
         Engine.QuitRequested = false;
+        Engine.MouseButton = false;
         PlayerPrefs.Open(prefsFile);
         Scenes.Register();
         Engine.LoadScene("MainMenu");

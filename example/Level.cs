@@ -11,35 +11,35 @@ public static partial class Scenes
         parameters.MessagePrototype = Message();
         parameters.MainSpeed = 2;
         parameters.SpeedIncrement = 0.25f;
-        parameters.FirstEnemyDamage = -0.01f;
+        parameters.FirstEnemyDamage = -0.002f;
         parameters.FirstEnemyPersistance = 1;
         parameters.FirstEnemyFrags = 10;
-        parameters.SecondEnemyDamage = -0.015f;
+        parameters.SecondEnemyDamage = -0.003f;
         parameters.SecondEnemyPersistance = 2;
         parameters.SecondEnemyFrags = 20;
-        parameters.PoliceDamage = -0.015f;
+        parameters.PoliceDamage = -0.003f;
         parameters.PolicePersistance = 2;
         parameters.PoliceFrags = 15;
         parameters.FirstCivilianPersistance = 1;
         parameters.FirstCivilianFrags = -50;
         parameters.SecondCivilianPersistance = 1;
         parameters.SecondCivilianFrags = -50;
-        parameters.FirstCarDamage = -0.01f;
+        parameters.FirstCarDamage = -0.002f;
         parameters.FirstCarPersistance = 3;
         parameters.FirstCarFrags = 30;
-        parameters.SecondCarDamage = -0.01f;
+        parameters.SecondCarDamage = -0.002f;
         parameters.SecondCarPersistance = 3;
         parameters.SecondCarFrags = 40;
-        parameters.ThirdCarDamage = -0.015f;
+        parameters.ThirdCarDamage = -0.003f;
         parameters.ThirdCarPersistance = 4;
         parameters.ThirdCarFrags = 50;
-        parameters.PoliceCarDamage = -0.015f;
+        parameters.PoliceCarDamage = -0.003f;
         parameters.PoliceCarPersistance = 4;
         parameters.PoliceCarFrags = 40;
-        parameters.FiveCarDamage = -0.02f;
+        parameters.FiveCarDamage = -0.004f;
         parameters.FiveCarPersistance = 5;
         parameters.FiveCarFrags = 60;
-        parameters.CountsForBonuses = new int[] { 2, 4, 6 };
+        parameters.CountsForBonuses = new int[] { 1, 2, 3 };
 
         BonusProviderScript bonuses = Obj("BonusProvider", null, 0, 0, 0, 0, "BonusProvider").AddComponent<BonusProviderScript>();
         bonuses.Prototypes = new GameObject[] {
@@ -160,7 +160,7 @@ public static partial class Scenes
         {
             GameObject window = Character<EnemyController1>("WindowEnemy", i % 2, "Enemy");
             window.transform.parent = building.transform;
-            window.transform.position = new Vector3(i % 2 == 0 ? -w / 4 : w / 4, i < 2 ? -h / 6 : h / 4, 0);
+            window.transform.position = new Vector3(i % 2 == 0 ? -w / 4 : w / 4, i < 2 ? 0 : h / 4, 0);
             window.GetComponent<EnemyController1>().Size = new Vector3(1, 1.5f, 0);
             window.GetComponent<SpriteRenderer>().sprite = new Sprite(1, 1.5f);
             script.ObjectPool[i] = window;
@@ -170,7 +170,7 @@ public static partial class Scenes
 
     static GameObject Box()
     {
-        GameObject box = Animated(Obj("Box", null, 0, 0, 1.5f, 1.5f), "IsCrash", 0.3f, "OnCrash");
+        GameObject box = Animated(Obj("Box", null, 0, 0, 1.5f, 1.5f, "Box"), "IsCrash", 0.3f, "OnCrash");
         BoxController script = box.AddComponent<BoxController>();
         script.Size = new Vector3(1.5f, 1.5f, 0);
         script.DefaultPosition = new Vector3(0, -3.25f, 0);
@@ -186,7 +186,7 @@ public static partial class Scenes
 
     static GameObject BonusBarrel()
     {
-        GameObject barrel = Animated(Obj("ExplosiveBarrel", null, 0, 0, 1.2f, 1.5f), "Explosion", 0.5f, "AnimationComplete");
+        GameObject barrel = Animated(Obj("ExplosiveBarrel", null, 0, 0, 1.2f, 1.5f, "Barrel"), "Explosion", 0.5f, "AnimationComplete");
         barrel.AddComponent<AudioSource>();
         barrel.AddComponent<BonusBarrelScript>().DefaultPosition = new Vector3(0, -3.25f, 0);
         return Prefab(barrel);

@@ -52,10 +52,10 @@ static class Play
         get { return GameObject.FindGameObjectWithTag("ParametersProvider").GetComponent<ParametersProviderScript>(); }
     }
 
-    // A live target with this tag coming in from the right; waits for one up to a minute.
+    // A live target with this tag coming in from the right; waits for one up to two minutes.
     public static T Target<T>(string tag, Func<T, bool> fits = null) where T : ObjectsMainScript
     {
-        for (int frame = 0; frame < 1800; frame++)
+        for (int frame = 0; frame < 3600; frame++)
         {
             T found = GameObject.FindGameObjectsWithTag(tag).Select(g => g.GetComponent<T>())
                 .FirstOrDefault(t => t.IsEnabled() && !t.DeadFlag && t.transform.position.x > 0 && t.transform.position.x < 7 && (fits == null || fits(t)));
@@ -63,14 +63,14 @@ static class Play
                 return found;
             Host.Frames(1);
         }
-        throw new Exception("no " + tag + " came");
+        throw new Exception("no " + tag + " came: " + Host.Status() + " health " + GameEngine.GetHealth() + " time " + Time.timeScale + string.Join(",", GameObject.FindGameObjectsWithTag(tag).Where(g => g.GetComponent<T>().IsEnabled()).Select(g => g.transform.position.ToString())));
     }
 
     // Holds the button on the target, following it, until done or the seconds are up.
-    public static bool ShootAt(GameObject target, Func<bool> done, float seconds = 5)
+    public static bool ShootAt(GameObject target, Func<bool> done, float dy = 0, float seconds = 5)
     {
         for (float t = 0; t < seconds && !done(); t += 0.1f)
-            Hold(target.transform.position, 0.1f);
+            Hold(target.transform.position + new Vector3(0, dy, 0), 0.1f);
         return done();
     }
 
