@@ -371,13 +371,7 @@ namespace UnityEngine
             Save();
         }
 
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
-
-        public static void Save()
+        private static void Save()
         {
             if (FilePath == null)
                 return;
