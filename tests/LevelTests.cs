@@ -89,6 +89,8 @@ public class LevelTests
             Play.Run("wait 1");
         Assert.EndsWith("GAME OVER | " + money1 + " | " + score + " | BACK", Host.Status());
         Assert.True(Play.Shown("BestResult"));
+        Assert.Equal(0, Play.Find("Health").transform.localScale.x);
+        Assert.True(Play.Shown("BloodSplash(Clone)"));
         Assert.Equal(0, Time.timeScale);
         Assert.False(Play.Shown("Sight(Clone)"));
         Assert.Equal(money1, PlayerPrefs.GetInt("MaxMoney"));
