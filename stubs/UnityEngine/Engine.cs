@@ -23,7 +23,6 @@ namespace UnityEngine
         public static string LoadedLevel = "";
 
         internal static readonly List<GameObject> SceneObjects = new List<GameObject>();
-        internal static bool Loading;
         internal static bool MouseDown;
         internal static string LevelToLoad;
 
@@ -50,7 +49,6 @@ namespace UnityEngine
         // An asset, not a scene object: never found by tag, never woken or updated, kept across loads.
         public static void MakePrefab(GameObject root)
         {
-            root.IsAsset = true;
             SceneObjects.Remove(root);
             foreach (Transform child in root.transform.Children)
                 MakePrefab(child.gameObject);
@@ -71,21 +69,11 @@ namespace UnityEngine
         {
             LevelToLoad = null;
             foreach (GameObject go in SceneObjects.ToArray())
-                if (!go.Destroyed)
-                    DestroyNow(go);
-            SceneObjects.Clear();
+                DestroyNow(go);
             ToDestroy.Clear();
             ClipEvents.Clear();
             LoadedLevel = name;
-            Loading = true;
-            try
-            {
-                Scenes[name]();
-            }
-            finally
-            {
-                Loading = false;
-            }
+            Scenes[name]();
             foreach (GameObject go in SceneObjects.ToArray())
                 if (go.activeInHierarchy)
                     foreach (Component c in go.Components.ToArray())
@@ -105,14 +93,14 @@ namespace UnityEngine
             {
                 started = false;
                 foreach (MonoBehaviour script in LiveScripts())
-                    if (!script.Started && script.enabled && !script.IsGone && script.gameObject.activeInHierarchy)
+                    if (!script.Started && Runs(script))
                     {
                         script.Started = started = true;
                         Call(script, "Start");
                     }
             }
             foreach (MonoBehaviour script in LiveScripts())
-                if (script.Started && script.enabled && !script.IsGone && script.gameObject.activeInHierarchy)
+                if (script.Started && Runs(script))
                     Call(script, "Update");
 
             foreach (ClipEvent e in ClipEvents.ToArray())
@@ -124,12 +112,16 @@ namespace UnityEngine
                 }
 
             foreach (GameObject go in ToDestroy.ToArray())
-                if (!go.Destroyed)
-                    DestroyNow(go);
+                DestroyNow(go);
             ToDestroy.Clear();
 
             if (LevelToLoad != null)
                 LoadScene(LevelToLoad);
+        }
+
+        private static bool Runs(MonoBehaviour script)
+        {
+            return script.enabled && script.gameObject.activeInHierarchy;
         }
 
         private static List<MonoBehaviour> LiveScripts()

@@ -53,7 +53,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         internal readonly List<Component> Components = new List<Component>();
         internal bool ActiveSelf = true;
-        internal bool IsAsset;
         private readonly Transform OwnTransform;
 
         public GameObject(string name)
@@ -81,13 +80,11 @@ namespace UnityEngine
             Components.Add(c);
         }
 
-        // A script added to a running scene wakes at once; while a scene is built, it wakes with the scene.
+        // Only the host adds components, while it builds a scene: they wake with the scene.
         public T AddComponent<T>() where T : Component, new()
         {
             T c = new T();
             Attach(c);
-            if (!Engine.Loading && !IsAsset && activeInHierarchy)
-                Engine.Wake(c as MonoBehaviour);
             return c;
         }
 
@@ -150,7 +147,7 @@ namespace UnityEngine
         {
             List<GameObject> found = new List<GameObject>();
             foreach (GameObject go in Engine.SceneObjects)
-                if (go.tag == tag && !go.Destroyed && go.activeInHierarchy)
+                if (go.tag == tag && go.activeInHierarchy)
                     found.Add(go);
             return found.ToArray();
         }
@@ -371,7 +368,7 @@ namespace UnityEngine
             {
                 Collider2D c = go.GetComponent<Collider2D>();
                 SpriteRenderer r = go.GetComponent<SpriteRenderer>();
-                if (c == null || r == null || !c.enabled || go.Destroyed || !go.activeInHierarchy)
+                if (c == null || r == null || !c.enabled || !go.activeInHierarchy)
                     continue;
                 Bounds b = r.bounds;
                 if (Math.Abs(point.x - b.center.x) <= b.size.x / 2 && Math.Abs(point.y - b.center.y) <= b.size.y / 2)
