@@ -350,7 +350,7 @@ public class BuildingsParallax : MonoBehaviour
         int Count = 0;
         do
         {
-            if((Parameters.PoliceActivate)&&(Array.GetLength(0) > 11))
+            if((Parameters.PoliceActivate)&&(Array.GetLength(0) > 11)&&(Count == 0))
                 TempI = 11;
             else
                 TempI = Random.Range(0,Array.GetLength(0));

@@ -16,6 +16,8 @@ public class CharacterScript : ObjectsMainScript
 
         ObjectSize = Size;
 
+        if(Blood != null)
+            Destroy(Blood);
         Blood       = (GameObject)Instantiate(BloodPrototype, transform.position, transform.rotation);
     }
     public override void Enable()

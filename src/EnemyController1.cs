@@ -74,14 +74,14 @@ public class EnemyController1 : CharacterScript
             {
             case 0:
                 if(Random.Range(0, 100) > 30)
-                    return;
+                    break;
 
                 BonusScript.GetMiddleMoney(BonusPosition, transform.rotation);
                 break;
 
             case 1:
                 if(Random.Range(0, 100) > 40)
-                    return;
+                    break;
 
                 BonusScript.GetSmallMoney(BonusPosition, transform.rotation);
                 break;

@@ -126,6 +126,25 @@ public class LevelTests
         Assert.True(police.IsEnabled());
     }
 
+    // With one copy of each car the police car is often the only one, and other cars come while it is on the road.
+    [Fact]
+    public void APoliceCarOnTheRoadIsNotMovedBackForTheNextCar()
+    {
+        Play.Start();
+        Play.Run("tap 0 0", "tap -3.5 0", "wait 1", "tap 5 -3");
+        while (Application.loadedLevelName != "FirstLevel")
+            Host.Frames(1);
+        Play.Find("Street").GetComponent<BuildingsParallax>().ThirdOneObjectCount = 1;
+        P.PoliceActivate = true;
+
+        PoliceCarScript police = Play.Target<PoliceCarScript>("PoliceCar");
+        for (float x = police.transform.position.x; police.IsEnabled(); x = police.transform.position.x)
+        {
+            Host.Frames(1);
+            Assert.True(police.transform.position.x <= x);
+        }
+    }
+
     [Fact]
     public void PoliceOfficersFightOnlyAfterAShot()
     {

@@ -147,7 +147,7 @@ public class GameEngine
         }
 
 
-        if (_Health < 0)
+        if (_Health <= 0)
         {
             _Health = 0;
             if (!GameOver)

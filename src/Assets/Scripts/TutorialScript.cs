@@ -70,6 +70,8 @@ public class TutorialScript : MonoBehaviour
 	
 	protected virtual void Callback()
 	{
+		DelayTime += Time.deltaTime;
+		
 		if (GameEngine.GetSoundEnabled())
 		{
 			MusicTime = Time.deltaTime;
