@@ -7,6 +7,10 @@ using UnityEngine;
 
 public static class Host
 {
+    const string Help = "commands: tap X Y | drag X1 Y1 X2 Y2 | hold X Y S | key Escape | wait S | look";
+    // How many numbers each command takes.
+    static readonly Dictionary<string, int> Numbers = new Dictionary<string, int> { { "tap", 2 }, { "drag", 4 }, { "hold", 3 }, { "wait", 1 } };
+
     public static void Start(string prefsFile)
     {
         Engine.ScreenWidth = 800;
@@ -37,7 +41,10 @@ public static class Host
             return Status();
         float[] n = new float[w.Length - 1];
         for (int i = 1; i < w.Length && w[0] != "key"; i++)
-            n[i - 1] = float.Parse(w[i], CultureInfo.InvariantCulture);
+            if (!float.TryParse(w[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out n[i - 1]))
+                return Help;
+        if (Numbers.ContainsKey(w[0]) && n.Length < Numbers[w[0]])
+            return Help;
         switch (w[0])
         {
             case "tap":
@@ -72,7 +79,7 @@ public static class Host
             case "look":
                 return Look();
             default:
-                return "commands: tap X Y | drag X1 Y1 X2 Y2 | hold X Y S | key Escape | wait S | look";
+                return Help;
         }
         return Engine.QuitRequested ? "quit" : Status();
     }
