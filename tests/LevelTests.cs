@@ -126,7 +126,7 @@ public class LevelTests
         Assert.True(police.IsEnabled());
     }
 
-    // With one copy of each car the police car is often the only one, and other cars come while it is on the road.
+    // With one copy of each car there is a single police car, and other cars must come while it is on the road.
     [Fact]
     public void APoliceCarOnTheRoadIsNotMovedBackForTheNextCar()
     {
