@@ -259,7 +259,7 @@ public class BuildingsParallax : MonoBehaviour
 
     public void GenerateObjects()
     {
-        float Offset = (float)MainMaxLastPosition;
+        float Offset = MainMaxLastPosition;
         int Count = 0;
         bool Found = false;
         do
@@ -280,7 +280,7 @@ public class BuildingsParallax : MonoBehaviour
             if(Offset > ScreenWidth/2)
             {
                 Found = true;
-                MainMaxLastPosition = (float)Offset;
+                MainMaxLastPosition = Offset;
             }
 
             Count++;
@@ -290,7 +290,7 @@ public class BuildingsParallax : MonoBehaviour
     }
     public void GenerateSecondObjects()
     {
-        float Offset = (float)SecondMaxLastPosition;
+        float Offset = SecondMaxLastPosition;
         int Count = 0;
         bool Found = false;
         do
@@ -308,7 +308,7 @@ public class BuildingsParallax : MonoBehaviour
             if(Offset > ScreenWidth/2)
             {
                 Found = true;
-                SecondMaxLastPosition = (float)Offset;
+                SecondMaxLastPosition = Offset;
             }
 
             Count++;
@@ -318,7 +318,7 @@ public class BuildingsParallax : MonoBehaviour
     }
     public void GenerateThirdObjects()
     {
-        float Offset = (float)ThirdMaxLastPosition;
+        float Offset = ThirdMaxLastPosition;
         int Count = 0;
         bool Found = false;
         do
@@ -336,7 +336,7 @@ public class BuildingsParallax : MonoBehaviour
             if(Offset > ScreenWidth/2)
             {
                 Found = true;
-                ThirdMaxLastPosition = (float)Offset;
+                ThirdMaxLastPosition = Offset;
             }
 
             Count++;
