@@ -128,7 +128,7 @@ public class GameEngine
         }
         else
         {
-            _Health += health * MainScript.CurrentMainCarInstance.GetComponent<CarJolt>().Persistance;;
+            _Health += health * MainScript.CurrentMainCarInstance.GetComponent<CarJolt>().Persistance;
         }
         
         if((LastHealth > _Health)
