@@ -114,7 +114,7 @@ public class WeaponController1 : MonoBehaviour {
 		Sight.GetComponent<SpriteRenderer>().color = new Color(0f, 1f, 0f);
 	}
 
-	public void EnableeWeapon (bool enabled) {
+	public void EnableWeapon (bool enabled) {
 		if (MainScript.CurrentWeaponInstance == null || Sight == null) {
 			return;
 		}

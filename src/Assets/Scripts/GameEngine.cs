@@ -153,7 +153,7 @@ public class GameEngine
             if (!GameOver)
             {
                 GameObject.Instantiate(Dialog);
-                MainScript.WeaponController.EnableeWeapon(false);
+                MainScript.WeaponController.EnableWeapon(false);
                 GameOver = true;
                 SetMaxMoney();
                 SetMaxFrags();

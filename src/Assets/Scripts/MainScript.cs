@@ -77,7 +77,7 @@ public class MainScript : MonoBehaviour {
 
         DefaultHealth = GameEngine.GetHealth();
 
-        WeaponController.EnableeWeapon(true);
+        WeaponController.EnableWeapon(true);
 
         MainCamera = Camera.main;
         float width = MainCamera.GetComponent<CameraController>().GetWidth();
